@@ -72,7 +72,11 @@ public class PlayerCarsManager : MonoBehaviour
         // Loading after CreateCars matters: with no save yet, LoadInfoCar saves from the spawned
         // cars' current state.
         carsInfo = LoadInfoCar();
-        ApplyPartToCar(listCarsPlayer[numberSelectedCar].GetComponent<CarCustomizable>(), carsInfo, numberSelectedCar);
+        // Every car gets its saved entry, because a save writes all cars from their current state.
+        for (int i = 0; i < listCarsPlayer.Count; i++)
+        {
+            ApplyPartToCar(listCarsPlayer[i].GetComponent<CarCustomizable>(), carsInfo, i);
+        }
         listCarsPlayer[numberSelectedCar].GetComponent<CarCustomizable>().UpdateCarVerticalPositionInGarage();
 
         CheckUnlockedCar();
@@ -377,6 +381,7 @@ public class PlayerCarsManager : MonoBehaviour
         {
             if (carsInfo[indexCar].statusColor[i] == StatusDetail.ACTIVE)
             {
+                car.BuyColor(i);
                 car.SetupColor(i);
                 find = true;
             }
@@ -396,6 +401,7 @@ public class PlayerCarsManager : MonoBehaviour
         {
             if (carsInfo[indexCar].statusWhell[i] == StatusDetail.ACTIVE)
             {
+                car.BuyWhell(i);
                 car.SetupWheels(i);
                 find = true;
             }
