@@ -269,7 +269,7 @@ public static class Host
     {
         loaded = true;
         Time.timeSinceLevelLoad = 0;
-        foreach (GameObject obj in objects.ToArray())
+        foreach (GameObject obj in objects.Where(obj => obj.transform.parent == null).ToArray())
             Wake(obj);
     }
 
@@ -279,10 +279,10 @@ public static class Host
         Time.time += Time.deltaTime;
         Time.timeSinceLevelLoad += Time.deltaTime;
         Call("Update");
-        foreach (GameObject obj in objects.ToArray())
+        foreach (Rigidbody body in objects.Where(obj => obj.activeInHierarchy).Select(obj => obj.GetComponent<Rigidbody>()).ToArray())
         {
-            if (obj.GetComponent<Rigidbody>() != null && obj.activeInHierarchy)
-                obj.GetComponent<Rigidbody>().Step();
+            if (body != null)
+                body.Step();
         }
         Call("LateUpdate");
         Call("OnGUI");
@@ -310,10 +310,10 @@ public static class Host
     /// </summary>
     internal static void Wake(GameObject obj)
     {
+        if (!loaded || obj.destroyed)
+            return;
         foreach (Behaviour script in obj.components.OfType<Behaviour>().ToArray())
         {
-            if (!loaded || obj.destroyed)
-                continue;
             if (!script.awake && obj.activeInHierarchy)
             {
                 script.awake = true;
