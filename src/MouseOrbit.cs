@@ -53,6 +53,8 @@ public class MouseOrbit : MonoBehaviour
         Vector3 angles = transform.eulerAngles;
         x = angles.y;
         y = angles.x;
+        xSmooth = x;
+        ySmooth = y;
         ResetTarget();
     }
 

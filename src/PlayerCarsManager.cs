@@ -154,7 +154,7 @@ public class PlayerCarsManager : MonoBehaviour
 
     public void OpenColorPanel()
     {
-        listCarsPlayer[numberSelectedCar].GetComponent<CarCustomizable>().CancelAllNotApplyWheel();
+        listCarsPlayer[numberSelectedCar].GetComponent<CarCustomizable>().CancelAllNotApplyColor();
         upgradeScrollView.SetActive(true);
         foreach (Transform child in contentScrollView.transform)
         {
