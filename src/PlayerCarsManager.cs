@@ -90,7 +90,7 @@ public class PlayerCarsManager : MonoBehaviour
         listCarsPlayer = new List<GameObject>(SingletonPrefab<CyneVik.GameConstructor.GameConstructor>.Instance.playerCars.Length);
         for (int i = 0; i < SingletonPrefab<CyneVik.GameConstructor.GameConstructor>.Instance.playerCars.Length; i++)
         {
-            var g = (GameObject)Instantiate(SingletonPrefab<CyneVik.GameConstructor.GameConstructor>.Instance.playerCars[i], parentGameObjectTransform.position, parentGameObjectTransform.rotation);
+            var g = Instantiate(SingletonPrefab<CyneVik.GameConstructor.GameConstructor>.Instance.playerCars[i], parentGameObjectTransform.position, parentGameObjectTransform.rotation);
             g.transform.parent = parentGameObjectTransform;
             listCarsPlayer.Add(g);
         }
